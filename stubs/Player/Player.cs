@@ -24,6 +24,24 @@ public static class Player
         return game;
     }
 
+    // the prototype's scene: a tunnel marker, the head with headMovement, the apple with Food
+    public static headMovement Prototype()
+    {
+        GameObject.all.Clear();
+        GameObject marker = Drawn("tunnel", '+');
+        headMovement head = Drawn("head", '@').AddComponent<headMovement>();
+        head.obj = marker;
+        Drawn("apple", '*').AddComponent<Food>();
+        return head;
+    }
+
+    private static GameObject Drawn(string name, char character)
+    {
+        GameObject obj = new GameObject(name);
+        obj.AddComponent<SpriteRenderer>().sprite = new Sprite(character);
+        return obj;
+    }
+
     // one frame with these keys down: Start on the scripts not started yet, then Update on each
     public static void Frame(params KeyCode[] keys)
     {
@@ -60,7 +78,8 @@ public static class Player
 
     public static void Main(string[] args)
     {
-        Game();
+        bool prototype = args.Length > 0 && args[0] == "prototype";
+        if (prototype) Prototype(); else Game();
         Dictionary<ConsoleKey, KeyCode> keys = new Dictionary<ConsoleKey, KeyCode>
         {
             { ConsoleKey.W, KeyCode.W }, { ConsoleKey.A, KeyCode.A }, { ConsoleKey.S, KeyCode.S }, { ConsoleKey.D, KeyCode.D },
@@ -76,7 +95,7 @@ public static class Player
                 if (keys.TryGetValue(Console.ReadKey(true).Key, out KeyCode key)) down.Add(key);
             }
             Frame(down.ToArray());
-            string grid = Draw(0.71f, 0.6f, -16.5f, 6.5f, -6, 16);
+            string grid = prototype ? Draw(0.42f, 0.42f, -20, 20, -8, 8) : Draw(0.71f, 0.6f, -16.5f, 6.5f, -6, 16);
             if (grid != shown) Console.Write("\x1b[H" + (shown = grid));
             Thread.Sleep(1000 / 60);
         }

@@ -31,5 +31,8 @@ public class Food : MonoBehaviour
     {
         mloc[0] = Random.Range(-17, 17);
         mloc[1] = Random.Range(-6, 6);
+        pos.x = move * mloc[0];
+        pos.y = move * mloc[1];
+        transform.position = pos;
     }
 }

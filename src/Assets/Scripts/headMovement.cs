@@ -62,6 +62,7 @@ public class headMovement : MonoBehaviour
             tailLoc[1] += dy[a] * -1;
             tailPos.x = (tailLoc[0] - set) * move;
             tailPos.y = (tailLoc[1] - set) * move;
+            obj.transform.position = tailPos;
         }
 
         if (interval >= 50)

@@ -16,14 +16,15 @@ public class GameTests
         return (T)typeof(generateScene).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(game);
     }
 
-    private int[] Head()
+    // a copy of a cell the game keeps: headpos, tailPos or foodPos
+    private int[] Cell(string name)
     {
-        return (int[])Field<int[]>("headpos").Clone();
+        return (int[])Field<int[]>(name).Clone();
     }
 
-    private static string Grid()
+    private int[] Head()
     {
-        return Player.Draw(0.71f, 0.6f, -16.5f, 6.5f, -6, 16);
+        return Cell("headpos");
     }
 
     // what the grid shows at a cell of the field
@@ -48,7 +49,7 @@ public class GameTests
     public void SetUpPlacesFieldWallsSnakeAndFood()
     {
         Player.Frame();
-        string grid = Grid();
+        string grid = Player.Draw();
         Assert.Equal(22 * 21, GameObject.all.Count(o => o.name == "bk"));
         Assert.Equal(90, GameObject.all.Count(o => o.name == "wall"));
         Assert.Equal(new string('#', 24), grid.Split('\n')[0]);
@@ -68,8 +69,8 @@ public class GameTests
         game.speed = 1;
         for (int i = 0; i < 44000 && Field<int>("lenght") < 352; i++) Player.Frame();
         Assert.Equal(352, Field<int>("lenght"));
-        Assert.Equal(352, Count(Grid(), 'o'));
-        Assert.Equal(0, Count(Grid(), '*'));
+        Assert.Equal(352, Count(Player.Draw(), 'o'));
+        Assert.Equal(0, Count(Player.Draw(), '*'));
         for (int i = 0; i < 2000; i++) Player.Frame();
         Assert.False(Field<bool>("gameOver"));
     }
@@ -80,10 +81,10 @@ public class GameTests
         Player.Frame();
         for (int eaten = 0; eaten < 3;)
         {
-            string before = Grid();
-            int[] tail = (int[])Field<int[]>("tailPos").Clone(), food = (int[])Field<int[]>("foodPos").Clone();
+            string before = Player.Draw();
+            int[] tail = Cell("tailPos"), food = Cell("foodPos");
             Step();
-            string after = Grid();
+            string after = Player.Draw();
             Assert.Equal(1, Count(after, '*'));
             if (Field<int[]>("headpos").SequenceEqual(food))
             {
@@ -145,7 +146,7 @@ public class GameTests
         Assert.Equal(new[] { 0, 0 }, Head());
         Step(KeyCode.Space);
         Assert.False(Field<bool>("gameOver"));
-        Assert.Equal(2, Count(Grid(), 'o'));
+        Assert.Equal(2, Count(Player.Draw(), 'o'));
         // up column 0 into the top wall
         Step(KeyCode.LeftShift, KeyCode.W);
         for (int i = 0; i < 18; i++) Step();

@@ -42,7 +42,7 @@ public class PrototypeTests
         Frames(100, KeyCode.W);
         Frames(1, KeyCode.Mouse0);
         AssertAt(0f, 0.42f, head.obj);
-        Assert.Equal('+', Player.Draw(0.42f, 0.42f, -20, 20, -8, 8).Split('\n')[7][20]);
+        Assert.Equal('+', Player.Draw().Split('\n')[7][20]);
     }
 
     [Fact]

@@ -10,11 +10,14 @@ using UnityEngine;
 public static class Player
 {
     private static HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
+    // the drawn grid, set by the scene: the cell in world units, then the left, right, bottom and top cells
+    private static float cellX, cellY, left, right, bottom, top;
 
     // the game's scene: one object with generateScene
     public static generateScene Game()
     {
         GameObject.all.Clear();
+        (cellX, cellY, left, right, bottom, top) = (0.71f, 0.6f, -16.5f, 6.5f, -6f, 16f);
         generateScene game = new GameObject("scene").AddComponent<generateScene>();
         game.background = new Sprite('.');
         game.player = new Sprite('o');
@@ -28,6 +31,7 @@ public static class Player
     public static headMovement Prototype()
     {
         GameObject.all.Clear();
+        (cellX, cellY, left, right, bottom, top) = (0.42f, 0.42f, -20f, 20f, -8f, 8f);
         GameObject marker = Drawn("tunnel", '+');
         headMovement head = Drawn("head", '@').AddComponent<headMovement>();
         head.obj = marker;
@@ -59,8 +63,8 @@ public static class Player
         script.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(script, null);
     }
 
-    // every sprite as its character on a grid of cells cellX x cellY, from left to right and bottom to top cells
-    public static string Draw(float cellX, float cellY, float left, float right, float bottom, float top)
+    // every sprite as its character on the scene's grid, later objects over earlier ones
+    public static string Draw()
     {
         char[][] rows = new char[(int)(top - bottom) + 1][];
         for (int r = 0; r < rows.Length; r++) rows[r] = new string(' ', (int)(right - left) + 1).ToCharArray();
@@ -78,8 +82,7 @@ public static class Player
 
     public static void Main(string[] args)
     {
-        bool prototype = args.Length > 0 && args[0] == "prototype";
-        if (prototype) Prototype(); else Game();
+        if (args.Length > 0 && args[0] == "prototype") Prototype(); else Game();
         Dictionary<ConsoleKey, KeyCode> keys = new Dictionary<ConsoleKey, KeyCode>
         {
             { ConsoleKey.W, KeyCode.W }, { ConsoleKey.A, KeyCode.A }, { ConsoleKey.S, KeyCode.S }, { ConsoleKey.D, KeyCode.D },
@@ -95,7 +98,7 @@ public static class Player
                 if (keys.TryGetValue(Console.ReadKey(true).Key, out KeyCode key)) down.Add(key);
             }
             Frame(down.ToArray());
-            string grid = prototype ? Draw(0.42f, 0.42f, -20, 20, -8, 8) : Draw(0.71f, 0.6f, -16.5f, 6.5f, -6, 16);
+            string grid = Draw();
             if (grid != shown) Console.Write("\x1b[H" + (shown = grid));
             Thread.Sleep(1000 / 60);
         }

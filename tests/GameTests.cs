@@ -104,7 +104,8 @@ public class GameTests
     [Fact]
     public void ShiftHandsTheSnakeToWasdThatRefuseATurnStraightBack()
     {
-        // off the autopilot from the first frame, the snake keeps its first way, right
+        // off the autopilot from the first frame, Shift held over two, the snake keeps its first way, right
+        Player.Frame(KeyCode.LeftShift);
         Step(KeyCode.LeftShift);
         Assert.Equal(new[] { 1, 1 }, Head());
         Step(KeyCode.W);
@@ -124,6 +125,8 @@ public class GameTests
     [Fact]
     public void SpaceKeepsTheAutopilotStrictlyOnItsPath()
     {
+        // held over two frames, Space turns it on once
+        Player.Frame(KeyCode.Space);
         Player.Frame(KeyCode.Space);
         int[,] preset = Field<int[,]>("preset");
         for (int i = 0; i < 3000; i++)
@@ -139,13 +142,15 @@ public class GameTests
     public void GameOverOnBodyOrWallThenSpaceStartsAgain()
     {
         Player.Frame();
-        // down onto the tail
-        Step(KeyCode.LeftShift, KeyCode.S);
+        // down onto the tail, Space held from before: the game stays over
+        Player.Frame(KeyCode.LeftShift, KeyCode.S);
+        for (int i = 1; i < game.speed; i++) Player.Frame(KeyCode.Space);
         Assert.True(Field<bool>("gameOver"));
         Step(KeyCode.W);
         Assert.Equal(new[] { 0, 0 }, Head());
         Step(KeyCode.Space);
         Assert.False(Field<bool>("gameOver"));
+        Assert.False(Field<bool>("followThePath"));
         Assert.Equal(2, Count(Player.Draw(), 'o'));
         // up column 0 into the top wall
         Step(KeyCode.LeftShift, KeyCode.W);

@@ -34,6 +34,11 @@ public class PrototypeTests
         AssertAt(0.42f, 0f, head.gameObject);
         Frames(50, KeyCode.A);
         AssertAt(0f, 0f, head.gameObject);
+        // on past the 20 cells to the left, the head stops at the edge of its path
+        Frames(50 * 25);
+        AssertAt(-20 * 0.42f, 0f, head.gameObject);
+        Frames(50, KeyCode.D);
+        AssertAt(-19 * 0.42f, 0f, head.gameObject);
     }
 
     [Fact]

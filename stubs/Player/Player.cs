@@ -49,6 +49,7 @@ public static class Player
     // one frame with these keys down: Start on the scripts not started yet, then Update on each
     public static void Frame(params KeyCode[] keys)
     {
+        Input.before = Input.down;
         Input.down = new HashSet<KeyCode>(keys);
         List<MonoBehaviour> scripts = GameObject.all.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
         foreach (MonoBehaviour script in scripts)

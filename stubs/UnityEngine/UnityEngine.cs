@@ -89,21 +89,37 @@ namespace UnityEngine
         }
     }
 
+    public static class Mathf
+    {
+        public static int Clamp(int value, int min, int max)
+        {
+            return value < min ? min : value > max ? max : value;
+        }
+    }
+
     public enum KeyCode { A, D, S, W, Space, LeftShift, Mouse0 }
 
     public static class Input
     {
         // the keys and mouse buttons down in this frame, set by the player
         public static HashSet<KeyCode> down = new HashSet<KeyCode>();
+        // and those down in the frame before
+        public static HashSet<KeyCode> before = new HashSet<KeyCode>();
 
         public static bool GetKey(KeyCode key)
         {
             return down.Contains(key);
         }
 
+        // down in this frame and not in the one before
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return down.Contains(key) && !before.Contains(key);
+        }
+
         public static bool GetMouseButtonDown(int button)
         {
-            return down.Contains(KeyCode.Mouse0 + button);
+            return GetKeyDown(KeyCode.Mouse0 + button);
         }
     }
 }

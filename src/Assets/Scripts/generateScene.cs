@@ -47,16 +47,17 @@ public class generateScene : MonoBehaviour
     {
         interval += 1;
         //key control
-        if (Input.GetKey(KeyCode.Space) && gameOver)
+        if (Input.GetKeyDown(KeyCode.Space) && gameOver)
         {
             again();
+            return;
         }
         //auto control - on ( enbable inteligence )
-        if (Input.GetKey(KeyCode.LeftShift))
+        if (Input.GetKeyDown(KeyCode.LeftShift))
         {
             auto = !auto;
         }
-        if ((Input.GetKey(KeyCode.Space)))
+        if ((Input.GetKeyDown(KeyCode.Space)))
         {
             followThePath = !followThePath;
         }

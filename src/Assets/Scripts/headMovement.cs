@@ -67,8 +67,8 @@ public class headMovement : MonoBehaviour
 
         if (interval >= 50)
         {
-            mloc[0] += dx[dir];
-            mloc[1] += dy[dir];
+            mloc[0] = Mathf.Clamp(mloc[0] + dx[dir], 0, path.GetLength(0) - 1);
+            mloc[1] = Mathf.Clamp(mloc[1] + dy[dir], 0, path.GetLength(1) - 1);
 
             path[mloc[0], mloc[1]] = dir;
 

@@ -93,7 +93,7 @@ namespace UnityEngine
     {
         public static int Clamp(int value, int min, int max)
         {
-            return value < min ? min : value > max ? max : value;
+            return System.Math.Clamp(value, min, max);
         }
     }
 

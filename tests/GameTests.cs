@@ -67,8 +67,8 @@ public class GameTests
     {
         // a step a frame; the shortcuts reach 352 in about 37,000 steps, strictly on the path it takes 50,000
         game.speed = 1;
-        for (int i = 0; i < 44000 && Field<int>("lenght") < 352; i++) Player.Frame();
-        Assert.Equal(352, Field<int>("lenght"));
+        for (int i = 0; i < 44000 && Field<int>("length") < 352; i++) Player.Frame();
+        Assert.Equal(352, Field<int>("length"));
         Assert.Equal(352, Count(Player.Draw(), 'o'));
         Assert.Equal(0, Count(Player.Draw(), '*'));
         for (int i = 0; i < 2000; i++) Player.Frame();

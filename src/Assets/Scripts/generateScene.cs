@@ -21,7 +21,7 @@ public class generateScene : MonoBehaviour
     GameObject[,] obj = new GameObject[maxSizeX + 2, maxSizeY + 2];
     SpriteRenderer[,] sred = new SpriteRenderer[maxSizeX + 2, maxSizeY + 2];
     private bool gameOver, auto, followThePath;
-    private int dir, interval, lastdir, lenght;
+    private int dir, interval, lastdir, length;
     private float moveX, moveY;
     public float speed;
     private int nn;
@@ -141,10 +141,10 @@ public class generateScene : MonoBehaviour
                 tailPos[1] += dy[a];
                 return;
             }
-            lenght += 1;
+            length += 1;
             path[headpos[0], headpos[1]] = 6;
             // creating new ananas
-            if (lenght < 352) generateCoord();
+            if (length < 352) generateCoord();
         }
     }
 
@@ -201,7 +201,7 @@ public class generateScene : MonoBehaviour
         moveX = 0.71f; moveY = 0.6f;
         dir = lastdir = interval = 0;
         auto = true;
-        lenght = 2;
+        length = 2;
         //reset things
         for (int i = 0; i <= maxSizeX; i++)
         {

@@ -28,7 +28,7 @@ public class generateScene : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        createInteligence();
+        createIntelligence();
         //PLACING BLOCKS    
         for (int i = 0; i <= maxSizeX; i++)
         {
@@ -231,7 +231,7 @@ public class generateScene : MonoBehaviour
         sred[foodPos[0], foodPos[1]].transform.localScale = new Vector3(0.1f, 0.11f, 1f);
     }
 
-    private void createInteligence()
+    private void createIntelligence()
     {
         for (int i = 0; i <= 10; i++)
         {

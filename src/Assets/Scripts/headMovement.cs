@@ -9,7 +9,7 @@ public class headMovement : MonoBehaviour
     private int interval, dir, count;
     private int[] mloc = new int[2];
     private int[] tailLoc = new int[2];
-    private int set; //offset by 20 px aka 0.42 px per cell
+    private int offset; //offset by 20 px aka 0.42 px per cell
     private float move;
     private static int[,] path = new int[82, 82];
     public GameObject fprefabs;
@@ -22,9 +22,9 @@ public class headMovement : MonoBehaviour
         move = 0.42f;
         transform.position = pos;
 
-        set = 20;
-        tailLoc[0] = tailLoc[1] = set;
-        mloc[0] = mloc[1] = set;
+        offset = 20;
+        tailLoc[0] = tailLoc[1] = offset;
+        mloc[0] = mloc[1] = offset;
         for (int i = 0; i < 42; i++)
             for (int z = 0; z < 42; z++)
                 path[i, z] = -1;
@@ -60,8 +60,8 @@ public class headMovement : MonoBehaviour
             int a = path[tailLoc[0], tailLoc[1]];
             tailLoc[0] += dx[a] * -1;
             tailLoc[1] += dy[a] * -1;
-            tailPos.x = (tailLoc[0] - set) * move;
-            tailPos.y = (tailLoc[1] - set) * move;
+            tailPos.x = (tailLoc[0] - offset) * move;
+            tailPos.y = (tailLoc[1] - offset) * move;
             obj.transform.position = tailPos;
         }
 
@@ -72,8 +72,8 @@ public class headMovement : MonoBehaviour
 
             path[mloc[0], mloc[1]] = dir;
 
-            pos.x = move * (mloc[0] - set);
-            pos.y = move * (mloc[1] - set);
+            pos.x = move * (mloc[0] - offset);
+            pos.y = move * (mloc[1] - offset);
             transform.position = pos;
             interval = 0;
         }
